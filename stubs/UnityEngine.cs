@@ -196,7 +196,7 @@ public static class Debug
 
 public static class Application { public static void Quit() => Motor.rodando = false; }
 
-// Os valores ficam num arquivo do diretório de trabalho, de uma execução para a outra.
+// Guardado num arquivo, de uma execução para a outra.
 public static class PlayerPrefs
 {
     const string arquivo = "PlayerPrefs.txt";
@@ -218,7 +218,7 @@ public static class PlayerPrefs
 
 public static class Physics
 {
-    // Uma caixa no raio até a distância, fora a que contém a origem (a da própria bola).
+    // Fora a caixa que contém a origem (a da própria bola).
     public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) =>
         Motor.Todos<Collider>().Any(c => !Contem(c, origin, default) &&
             Enumerable.Range(0, (int)(maxDistance * 20) + 1).Any(i => Contem(c, origin + direction * (i / 20f), default)));
@@ -234,7 +234,7 @@ public static class Physics
 public static class Motor
 {
     public static readonly List<GameObject> objetos = new();
-    // Os Invoke e os Destroy que aguardam a sua hora; um Destroy não tem método.
+    // Invoke e Destroy pendentes; um Destroy não tem método.
     internal static readonly List<(Object dono, string metodo, float quando, float intervalo)> chamadas = new();
     static HashSet<(Collider, Collider)> contatos = new();
     static Action[] cenas;
@@ -242,7 +242,6 @@ public static class Motor
     static bool cliquePedido;
     public static bool rodando;
 
-    // Carrega a cena 0 do zero.
     public static void Iniciar(params Action[] cenasDoJogo)
     {
         objetos.ForEach(o => o.mantido = false);

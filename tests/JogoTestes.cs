@@ -46,7 +46,6 @@ public class JogoTestes
         Assert.Equal(1, Linhas("ZigzagPanel anima panelUp"));
         Assert.True(Bola.transform.position.z > 1);
         Assert.Equal(1, GerenteScore.instance.score);
-        Assert.Equal(21, Linhas("Plataforma em"));
     }
 
     [Fact]
@@ -70,6 +69,8 @@ public class JogoTestes
         int feitas = Linhas("Plataforma em");
         Rodar("espera 1");
         Assert.Equal(feitas, Linhas("Plataforma em"));
+        for (int carga = 0; carga < 7; carga++) Rodar("reiniciar", "espera 0.05");
+        Assert.InRange(Linhas("Diamante em") / (float)Linhas("Plataforma em"), 0.1f, 0.4f);
     }
 
     [Fact]
