@@ -42,7 +42,7 @@ public class ControleBola : MonoBehaviour
             Debug.DrawRay(transform.position, Vector3.down, Color.red);
             // This check runs even before the first tap, so the ball must start within one unit of
             // ground or the run ends at once.
-            if (!Physics.Raycast(transform.position, Vector3.down, 1))
+            if (!fimDoJogo && !Physics.Raycast(transform.position, Vector3.down, 1))
             {
                 fimDoJogo = true;
                 // Forces a fast straight drop; later taps no longer turn the ball because

@@ -38,10 +38,9 @@ public class GerenteGame : MonoBehaviour
 
     public void FimDoJogo()
     {
-        // Runs before PararScore, so the UI may read the previous run's stored score and high
-        // score.
-        GerenteUI.instance.FimDoJogo();
+        // Saves first, so the UI reads this run's score and high score.
         GerenteScore.instance.PararScore();
+        GerenteUI.instance.FimDoJogo();
         gameOver = true;
     }
 }
